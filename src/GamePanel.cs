@@ -1,0 +1,10 @@
+using UnityEngine;
+using NG;
+using NG.NGGUI;
+
+/// <summary>
+/// Holds no fields or methods; it only lets the component be attached.
+/// </summary>
+public class GamePanel : MonoBehaviour
+{
+}
