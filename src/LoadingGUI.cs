@@ -46,8 +46,6 @@ public class LoadingGUI : MonoBehaviour {
 	}
 	
 	private void Start() {
-		// Hidden until Loading calls Show, regardless of component start order.
-		bShow = false;
 	}
 	
 	private void Update() {

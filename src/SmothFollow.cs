@@ -30,6 +30,8 @@ public class SmothFollow : MonoBehaviour
     void Start() 
     {
         wantedDistance = distance;
+        if (target)
+            car = target.GetComponent<Car>();
     }
         
     public void SetSmoothMode(bool on)

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the engine stand-in afresh, with PlayerPrefs in a folder of its own.
+public class Scene : IDisposable
+{
+	protected string dataPath;
+
+	public Scene()
+	{
+		dataPath = Path.Combine(Path.GetTempPath(), "rp3d-tests", Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+		Engine.Reset();
+		Resources.assets.Clear();
+		Screen.width = 1280;
+		Screen.height = 800;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+	}
+
+	static public void Frames(int count = 1, float deltaTime = 1 / 30f)
+	{
+		for(int i = 0; i < count; i++)
+		{
+			Engine.Frame(deltaTime);
+		}
+	}
+
+	static public bool Drew(string what)
+	{
+		return Engine.drawn.Any(d => d.what == what);
+	}
+
+	static public Rect Where(string what)
+	{
+		return Engine.drawn.First(d => d.what == what).rect;
+	}
+
+	// Taps the middle of what the last frame drew under that name, then runs a frame for it.
+	static public void TapOn(string what, int index = 0)
+	{
+		Rect r = Engine.drawn.Where(d => d.what == what).ElementAt(index).rect;
+		Engine.Tap(r.x + r.width / 2, r.y + r.height / 2);
+		Frames();
+	}
+}
