@@ -1,6 +1,6 @@
 using UnityEngine;
 using NG;
-using NG.NGGUI;
+using static NG.NGGUI;
 
 /// <summary>
 /// Holds no fields or methods; it only lets the component be attached.

@@ -47,7 +47,7 @@ public class RPCarButton : NGButton {
 	/// <summary>
 	/// Locking also disables clicks. It does not clear an existing selection.
 	/// </summary>
-	public void Lock(bool locked){
+	public void Lock(bool locked = true){
 		this.locked = locked;
 		enable = !locked;
 	}
@@ -55,7 +55,7 @@ public class RPCarButton : NGButton {
 	/// <summary>
 	/// Select is ignored while locked, so a locked car cannot become selected.
 	/// </summary>
-	public void Select(bool sel){
+	public void Select(bool sel = true){
 		if(locked){
 			return;
 		}

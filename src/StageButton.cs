@@ -1,6 +1,6 @@
 using UnityEngine;
 using NG;
-using NG.NGGUI;
+using static NG.NGGUI;
 
 public class StageButton : NGButton
 {

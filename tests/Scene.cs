@@ -19,6 +19,7 @@ public class Scene : IDisposable
 		Resources.assets.Clear();
 		Screen.width = 1280;
 		Screen.height = 800;
+		NG.NGG.SetRatio(1);
 	}
 
 	public void Dispose()
@@ -50,5 +51,24 @@ public class Scene : IDisposable
 		Rect r = Engine.drawn.Where(d => d.what == what).ElementAt(index).rect;
 		Engine.Tap(r.x + r.width / 2, r.y + r.height / 2);
 		Frames();
+	}
+}
+
+// Draws one NG element a frame, as a screen's OnGUI does.
+public class Host : MonoBehaviour
+{
+	public NGElement element;
+
+	void OnGUI()
+	{
+		element.Draw();
+	}
+
+	static public Host Draw(NGElement element)
+	{
+		Host host = new GameObject("Host").AddComponent<Host>();
+		host.element = element;
+		Scene.Frames();
+		return host;
 	}
 }
