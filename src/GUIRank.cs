@@ -121,6 +121,10 @@ public class GUIRank : MonoBehaviour {
 		tabStagePage.Add(btnRankPage3);
 		
 		tabTotalRank = new NGTab(NG.NGGUI.LAYOUT.LayoutCT, new Rect(-250, 107, gap * 1 + 148, 50));
+		NGToggleButton btnMyRank = new NGToggleButton(layout, new Rect(0, 0, 148, 41), new Rect(0, -50, 148, 100), "Rank/bttn-myrank-a", "Rank/bttn-myrank-b", ClickedMyRankButton);
+		NGToggleButton btnTopRank = new NGToggleButton(layout, new Rect(gap * 1, 0, 148, 41), new Rect(gap * 1, -50, 148, 100), "Rank/bttn-toprank-a", "Rank/bttn-toprank-b", ClickedTopRankButton);
+		tabTotalRank.Add(btnMyRank);
+		tabTotalRank.Add(btnTopRank);
 
 
       view = new NGElement(NG.NGGUI.LAYOUT.LayoutCT, new Rect(0, 0, 1280, 800),null,false);

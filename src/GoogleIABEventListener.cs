@@ -76,7 +76,7 @@ public class GoogleIABEventListener : MonoBehaviour {
 		DebugPrint( "purchaseSucceededEvent: " + purchase );
 		GameObject go = GameObject.Find( "Main Camera" );
 		if( go )
-			go.SendMessage( "PurchaseSuccessful" );
+			go.SendMessage( "purchaseSucceededEvent" );
 	}
 	
 	

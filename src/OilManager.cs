@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using NG;
 
 /// <summary>
 /// Fuel shown on the main screen: a free allowance that refills one unit every ChargeTime seconds
@@ -84,10 +85,18 @@ public class OilManager : MonoBehaviour {
 		frame = null;
 	}
 
+	/// <summary>
+	/// Spends a free unit, else a bought one; false when there is none.
+	/// </summary>
 	public bool UseCount()
 	{
 		Debug.Log ("UseCount : " + count);
-		return true;
+		if(0 < count)
+		{
+			ChangeCount(count - 1);
+			return true;
+		}
+		return UseOilCount();
 	}
 	
 	bool UseOilCount()
@@ -144,6 +153,15 @@ public class OilManager : MonoBehaviour {
 		}
 
 		PlayerPrefs.SetInt("OilCount", this.count);
+
+		// The countdown stopped when full runs again from now.
+		if(!countTime && this.count < MaxCount)
+		{
+			countTime = true;
+			remainTime = ChargeTime;
+			realTime = Time.realtimeSinceStartup + ChargeTime;
+			SaveLastStartTime(DateTime.Now);
+		}
 	}
 
 	// Use this for initialization
@@ -229,7 +247,7 @@ public class OilManager : MonoBehaviour {
 		
 		time.ChangeTime(remainTime * 100);
 		
-		// Counting stops once full or at zero; the stopped flag is not set back by this class.
+		// Counting stops once full; ChangeCount sets it going again when a unit is spent.
 		if(this.count < MaxCount && 0 < remainTime)
 		{
 			countTime = true;

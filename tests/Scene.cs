@@ -45,12 +45,12 @@ public class Scene : IDisposable
 		return Engine.drawn.First(d => d.what == what).rect;
 	}
 
-	// Taps the middle of what the last frame drew under that name, then runs a frame for it.
+	// Taps the middle of what the last frame drew under that name, then runs the tap's frame and one more.
 	static public void TapOn(string what, int index = 0)
 	{
 		Rect r = Engine.drawn.Where(d => d.what == what).ElementAt(index).rect;
 		Engine.Tap(r.x + r.width / 2, r.y + r.height / 2);
-		Frames();
+		Frames(2);
 	}
 }
 
@@ -70,5 +70,47 @@ public class Host : MonoBehaviour
 		host.element = element;
 		Scene.Frames();
 		return host;
+	}
+}
+
+// The menu scene as the example builds it, on one Main Camera object.
+public class MenuScene : Scene
+{
+	protected GameObject camera;
+	protected MainGUI gui;
+
+	protected void Start()
+	{
+		camera = Program.BuildMenuScene();
+		gui = camera.GetComponent<MainGUI>();
+		Program.Settle();
+	}
+
+	// A player whose nick is kept goes from the login screen straight to the main menu as a guest.
+	protected void StartAtMainMenu()
+	{
+		PlayerPrefs.SetString("Nick", "kim");
+		Start();
+		TapOn("Login/originalLogin_bttn_Guest_001");
+		Assert.Equal(MainGUI.GUIMode.MAIN_MENU, gui.GetMode());
+		Frames();
+	}
+
+	// No time away and this many free units of fuel.
+	static public void KeepFuel(int count)
+	{
+		System.DateTime now = System.DateTime.Now;
+		PlayerPrefs.SetInt("LastYear", now.Year);
+		PlayerPrefs.SetInt("LastMonth", now.Month);
+		PlayerPrefs.SetInt("LastDay", now.Day);
+		PlayerPrefs.SetInt("LastHour", now.Hour);
+		PlayerPrefs.SetInt("LastMinute", now.Minute);
+		PlayerPrefs.SetInt("LastSecond", now.Second);
+		PlayerPrefs.SetInt("OilCount", count);
+	}
+
+	static public int Count(string what)
+	{
+		return Engine.drawn.Count(d => d.what == what);
 	}
 }
