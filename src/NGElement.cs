@@ -136,8 +136,8 @@ public class NGButton : NGElement
 }
 
 /// <summary>
-/// Shows its on or off texture; a tap turns it over (in a tab, turns it on) and calls its function.
-/// It may take taps in a touch rect of its own.
+/// Shows its on or off texture; with a function, a tap turns it over (in a tab, turns it on) and
+/// calls it. It may take taps in a touch rect of its own.
 /// </summary>
 public class NGToggleButton : NGButton
 {
@@ -170,7 +170,7 @@ public class NGToggleButton : NGButton
 	public override void DrawMe(bool showLog = false)
 	{
 		NGG.DrawTextureRatio(NGGUI.LAYOUT.LayoutLT, GetPosition(rect), on ? texture : textureOff, showLog);
-		if(NGG.ButtonRatio(NGGUI.LAYOUT.LayoutLT, GetPosition(touchRect), null, showLog))
+		if(function != null && NGG.ButtonRatio(NGGUI.LAYOUT.LayoutLT, GetPosition(touchRect), null, showLog))
 		{
 			Clicked();
 		}

@@ -22,7 +22,7 @@ public class Scene : IDisposable
 		NG.NGG.SetRatio(1);
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Engine.Reset();
 	}
@@ -89,7 +89,10 @@ public class MenuScene : Scene
 	// A player whose nick is kept goes from the login screen straight to the main menu as a guest.
 	protected void StartAtMainMenu()
 	{
-		PlayerPrefs.SetString("Nick", "kim");
+		if(PlayerPrefs.GetString("Nick").Length == 0)
+		{
+			PlayerPrefs.SetString("Nick", "kim");
+		}
 		Start();
 		TapOn("Login/originalLogin_bttn_Guest_001");
 		Assert.Equal(MainGUI.GUIMode.MAIN_MENU, gui.GetMode());

@@ -1,6 +1,6 @@
 // A plain stand-in of the Unity engine's immediate-mode GUI, not the engine itself: nothing is
-// rendered; each call records what it drew in Engine.drawn, and a tap reaches the first button
-// under it, as the engine's GUI gives a click to the first control that takes it.
+// rendered; each call records what it drew in Engine.drawn, and a tap reaches the last button drawn
+// under it (the one on top).
 namespace UnityEngine
 {
 	public class Texture : Object
@@ -74,6 +74,7 @@ namespace UnityEngine
 	public enum EventType
 	{
 		Repaint,
+		MouseDown,
 		MouseUp,
 		Used
 	}
@@ -86,7 +87,7 @@ namespace UnityEngine
 
 		public bool isMouse
 		{
-			get { return type == EventType.MouseUp; }
+			get { return type == EventType.MouseDown || type == EventType.MouseUp; }
 		}
 
 		public void Use()
@@ -134,12 +135,21 @@ namespace UnityEngine
 			Record(image == null ? "box" : image.name, position);
 		}
 
+		static internal int buttons;
+		static internal int pressed;
+
 		static public bool Button(Rect position, Texture image, GUIStyle style)
 		{
 			Rect r = Record(image == null ? "button" : image.name, position);
 			Event e = Event.current;
-			if(e != null && e.type == EventType.MouseUp && r.Contains(e.mousePosition))
+			buttons++;
+			if(e.type == EventType.MouseDown && r.Contains(e.mousePosition))
 			{
+				pressed = buttons;
+			}
+			else if(e.type == EventType.MouseUp && pressed == buttons)
+			{
+				pressed = 0;
 				e.Use();
 				return true;
 			}
