@@ -3,7 +3,7 @@ using NG;
 
 /// <summary>
 /// A number drawn with one texture a digit, named by its format ({0} is the digit); digits are the
-/// rect's size (or the texture's where it is 0), gap apart.
+/// rect's height (or the texture's where it is 0), in the texture's proportions, gap apart.
 /// </summary>
 public class NGNum : NGElement
 {
@@ -34,8 +34,8 @@ public class NGNum : NGElement
 		foreach(char c in GetText())
 		{
 			Texture t = Load(string.Format(format, c == ':' ? "colon" : c == '.' ? "dot" : c.ToString()));
-			r.width = 0 < rect.width ? rect.width : t.width;
 			r.height = 0 < rect.height ? rect.height : t.height;
+			r.width = t.width * r.height / t.height;
 			NGG.DrawTextureRatio(NGGUI.LAYOUT.LayoutLT, r, t, showLog);
 			r.x += r.width + gap;
 		}

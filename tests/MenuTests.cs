@@ -30,8 +30,9 @@ public class MenuTests : MenuScene
 		PlayerPrefs.SetInt("ShowGarage", 1);
 		PlayerPrefs.SetInt("EasyAward 2", 3);
 		PlayerPrefs.SetInt("EasyLap Time 2", 12345);
-		KeepFuel(1);
 		StartAtMainMenu();
+		OilManager oil = camera.GetComponent<OilManager>();
+		Assert.True(oil.UseCount() && oil.UseCount() && oil.UseCount() && oil.UseCount());
 		TapOn("Main/bttn-play");
 		TapOn("Theme/original-playmode-easy");
 		Frames();
@@ -74,8 +75,6 @@ public class MenuTests : MenuScene
 	[Fact]
 	public void TheFuelBarRefillsKeepsItsCountAndOpensTheShop()
 	{
-		KeepFuel(5);
-		PlayerPrefs.SetInt("ShowGarage", 1);
 		StartAtMainMenu();
 		OilManager oil = camera.GetComponent<OilManager>();
 		Assert.True(oil.UseCount());

@@ -84,7 +84,7 @@ public class NGTests : Scene
 		time.ChangeTime(12345);
 		Host.Draw(view);
 		Assert.Equal(new string[] { "n1", "n0", "n5", "t0", "t2", "tcolon", "t0", "t3", "tdot", "t4", "t5" }, Engine.drawn.ConvertAll(d => d.what));
-		Assert.Equal(new Rect(54, 10, 20, 30), Engine.drawn[2].rect);
+		Assert.Equal(new Rect(74, 10, 30, 30), Engine.drawn[2].rect);
 	}
 
 	[Fact]

@@ -99,19 +99,6 @@ public class MenuScene : Scene
 		Frames();
 	}
 
-	// No time away and this many free units of fuel.
-	static public void KeepFuel(int count)
-	{
-		System.DateTime now = System.DateTime.Now;
-		PlayerPrefs.SetInt("LastYear", now.Year);
-		PlayerPrefs.SetInt("LastMonth", now.Month);
-		PlayerPrefs.SetInt("LastDay", now.Day);
-		PlayerPrefs.SetInt("LastHour", now.Hour);
-		PlayerPrefs.SetInt("LastMinute", now.Minute);
-		PlayerPrefs.SetInt("LastSecond", now.Second);
-		PlayerPrefs.SetInt("OilCount", count);
-	}
-
 	static public int Count(string what)
 	{
 		return Engine.drawn.Count(d => d.what == what);
