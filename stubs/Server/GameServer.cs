@@ -137,9 +137,10 @@ public class GameServer
 			return "0";
 		case "TotalData.aspx":
 			string nick = q["nick"];
-			List<object> rows = records.Where(r => r.nick == nick).Select(r => (object)new { nick = r.nick, theme = r.theme, stage = r.stage, lapTime = r.lapTime, medals = r.medals }).ToList();
+			List<Record> own = records.Where(r => r.nick == nick).ToList();
+			List<object> rows = own.Select(r => (object)new { nick = r.nick, theme = r.theme, stage = r.stage, lapTime = r.lapTime, medals = r.medals }).ToList();
 			// The last row holds the player's totals.
-			rows.Add(new { nick = nick, theme = 0, stage = 0, lapTime = records.Where(r => r.nick == nick).Sum(r => r.lapTime), medals = records.Where(r => r.nick == nick).Sum(r => r.medals) });
+			rows.Add(new { nick = nick, theme = 0, stage = 0, lapTime = own.Sum(r => r.lapTime), medals = own.Sum(r => r.medals) });
 			return JsonSerializer.Serialize(rows);
 		case "TotalUser.aspx":
 			return accounts.Count.ToString();
