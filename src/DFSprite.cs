@@ -40,7 +40,9 @@ public class DFSprite : DFElement
 	{
 		if(show==false) return;
 		
-		currIndex = (int)(Time.realtimeSinceStartup * fps) % countImage;		
+		// playTime holds when this showing began, so each showing starts from the first image.
+		if(playTime == 0) playTime = Time.realtimeSinceStartup;
+		currIndex = (int)((Time.realtimeSinceStartup - playTime) * fps) % countImage;		
 						
 		if(textures[currIndex]!=null)
 			GUI.DrawTexture(GetDrawRect(), textures[currIndex]);		

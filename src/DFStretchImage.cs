@@ -45,15 +45,15 @@ public class DFStretchImage : DFImage
 						 
 			GUI.DrawTexture( new Rect(rt.x, rt.y, 1, 1) , textures[0]);
 			GUI.DrawTexture( new Rect(rt.x+1, rt.y, rt.width-2, 1) , textures[1]);
-			GUI.DrawTexture( new Rect(rt.x+rt.width-2, rt.y, 1, 1) , textures[2]);
+			GUI.DrawTexture( new Rect(rt.x+rt.width-1, rt.y, 1, 1) , textures[2]);
 			
 			GUI.DrawTexture( new Rect(rt.x, rt.y+1, 1, rt.height-2) , textures[3]);
 			GUI.DrawTexture( new Rect(rt.x+1, rt.y+1, rt.width-2, rt.height-2) , textures[4]);
-			GUI.DrawTexture( new Rect(rt.x+rt.width-2, rt.y+1, 1, rt.height-2) , textures[5]);
+			GUI.DrawTexture( new Rect(rt.x+rt.width-1, rt.y+1, 1, rt.height-2) , textures[5]);
 			
-			GUI.DrawTexture( new Rect(rt.x, rt.y+rt.height-2, 1, 1) , textures[6]);
-			GUI.DrawTexture( new Rect(rt.x+1, rt.y+rt.height-2, rt.width-2, 1) , textures[7]);
-			GUI.DrawTexture( new Rect(rt.x+rt.width-2, rt.y+rt.height-2, 1, 1) , textures[8]);			
+			GUI.DrawTexture( new Rect(rt.x, rt.y+rt.height-1, 1, 1) , textures[6]);
+			GUI.DrawTexture( new Rect(rt.x+1, rt.y+rt.height-1, rt.width-2, 1) , textures[7]);
+			GUI.DrawTexture( new Rect(rt.x+rt.width-1, rt.y+rt.height-1, 1, 1) , textures[8]);			
 			
 			if(DFElement.showDebug)
 			{				

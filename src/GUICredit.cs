@@ -10,7 +10,7 @@ public class GUICredit : MonoBehaviour {
 	IEnumerator Start () {
 		txCredit = (Texture2D)Resources.Load("Main/original-credit", typeof(Texture2D));
 
-		string url = "file://" + GetDataPath() + "Credit.unity3d";
+		string url = "file://" + GetDataPath() + "/Credit.unity3d";
 		WWW www = new WWW(url);
 		yield return www;
 

@@ -282,14 +282,17 @@ public class GUIRank : MonoBehaviour {
 	public void ClickedTotalTab(NGElement toggle){
 		ShowLoading(true);
 		mode = RankMode.TotalRank;
+		retryFunction = ClickedTotalTab;
 		StartCoroutine(RankManager.Instance.GetRankWithNick(PlayerPrefs.GetString("Nick"),ReciveRankData));
 	}
 
 	public void ClickedStageTab(NGElement toggle){
 		ShowLoading(true);
 		mode = RankMode.StageRank;
-		// Asks for theme 1 directly, without going through a difficulty button. Because of this,
-		// retryFunction and stageName are left unchanged.
+		// Asks for theme 1 directly, without going through a difficulty button, so it records itself
+		// as the retry target and theme 1's name for the local best lap.
+		retryFunction = ClickedStageTab;
+		stageName = GameObject.Find("Main Camera").GetComponent<GameController>().GetThemeName(0);
 		StartCoroutine(RankManager.Instance.GetStageRank(1,RecieveGetStageRank));
 	}
 	/// <summary>

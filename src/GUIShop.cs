@@ -65,6 +65,7 @@ public class GUIShop : MonoBehaviour {
 		
 		numOilCount = new NGNum(NG.NGGUI.LAYOUT.LayoutLT, new Rect(110, 12, 106, 53), "Game/original-play-heartNum-{0}");
 		oilPanel.Add(numOilCount);
+		ChangeOil(PlayerPrefs.GetInt("CashOilCount"));
 
 		NGButton backBtn = new NGButton(NG.NGGUI.LAYOUT.LayoutLB, new Rect(150, 20, 91, 91), "Main/back", ClickedBack);
 		view.Add(backBtn);
@@ -165,10 +166,12 @@ public class GUIShop : MonoBehaviour {
 	
 	public void ResultOilCount(int count) {
 		OilManager oilManager = GetComponent<OilManager>();
-		if (oilManager != null && 0 <= count) {
-			oilManager.ChangeOilCount(count);
+		if (0 <= count) {
+			if (oilManager != null) {
+				oilManager.ChangeOilCount(count);
+			}
 			ChangeOil(count);
-		} else if (count < 0) {
+		} else {
 			if (oilManager != null) {
 				oilManager.ChangeOilCount(0);
 			}

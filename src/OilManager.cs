@@ -220,8 +220,8 @@ public class OilManager : MonoBehaviour {
 
 		ChangeCount(this.count);
 	
-		// Read after ChangeCount so the bought count comes from storage, not the display.
-		cashCount = PlayerPrefs.GetInt("CashOilCount");
+		// The bought count comes from storage and is shown on the frame built above.
+		ChangeOilCount(PlayerPrefs.GetInt("CashOilCount"));
 	}
 	
 

@@ -117,6 +117,9 @@ public class Minimap : MonoBehaviour
 		{
 			if(p.objectName == name)
 			{
+				int i = placeList.IndexOf(p);
+				listPlace[i].Show(false);
+				listPlace.RemoveAt(i);
 				placeList.Remove(p);
 				break;
 			}

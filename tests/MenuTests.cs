@@ -50,6 +50,10 @@ public class MenuTests : MenuScene
 		Frames();
 		TapOn("Stage/original-stage-trophy00");
 		Assert.Equal(MainGUI.GUIMode.SHOP, gui.GetMode());
+
+		Engine.Reset();
+		Start();
+		Assert.Equal(0, camera.GetComponent<OilManager>().GetTotalCount());
 	}
 
 	[Fact]
@@ -95,8 +99,11 @@ public class MenuTests : MenuScene
 
 		gui.SetMode(MainGUI.GUIMode.THEME);
 		Frames();
+		int plus = Engine.drawn.FindIndex(d => d.what == "Main/original-oilbar-Plus");
+		Assert.Equal("Game/num1", Engine.drawn[plus + 1].what);
 		TapOn("Main/original-oilbar-oilbar");
 		Assert.Equal(MainGUI.GUIMode.SHOP, gui.GetMode());
+		Assert.True(Drew("Game/original-play-heartNum-1"));
 	}
 
 	[Fact]

@@ -166,6 +166,7 @@ public class ServerTests : MenuScene
 	public void StageRankingGoesPageByPageAndRetriesWhenTheServerWasDown()
 	{
 		StartServer(Seed());
+		PlayerPrefs.SetInt("EasyLap Time 25", 2999);
 		StartAtMainMenu();
 		TapOn("Main/bttn-ranking");
 		Program.Settle();
@@ -174,7 +175,7 @@ public class ServerTests : MenuScene
 		Assert.Equal(10, Count("Rank/RankingB-rankline-a"));
 		TapOn("Rank/bttn-page3-off");
 		Assert.Equal(5, Count("Rank/RankingB-rankline-a"));
-		Assert.True(Drew("25") && Drew("00:00:30.25"));
+		Assert.True(Drew("25") && Drew("00:00:30.25") && Drew("00:00:29.99"));
 
 		server.Stop();
 		TapOn("Rank/bttn-normal-b");
