@@ -195,7 +195,7 @@ public class OilManager : MonoBehaviour {
 
 		if(year == 0)
 		{
-			this.count = 5;
+			this.count = MaxCount;
 		}
 
 		remainTime = ChargeTime;
@@ -241,7 +241,7 @@ public class OilManager : MonoBehaviour {
 			ChangeCount(this.count + 1);
 			remainTime = ChargeTime;
 
-			realTime = Time.realtimeSinceStartup + 180; 	// 오일 추가될때 까지 180초
+			realTime = Time.realtimeSinceStartup + ChargeTime; 	// 오일 추가될때 까지 180초
 			SaveLastStartTime(DateTime.Now);
 		}
 		
