@@ -411,7 +411,7 @@ public class GUIRank : MonoBehaviour {
 			return 0;
 		}
 
-		float per = ((float)rank/(float)RankManager.Instance.GetTotalUser())*100;
+		float per = ((float)rank/RankManager.Instance.GetTotalUser())*100;
 		
 		if(1 < per){
 			per = (int)per;
@@ -521,7 +521,7 @@ public class GUIRank : MonoBehaviour {
 		ratioH = Screen.height/800.0f;
 		NGG.SetRatio (ratioH);
 
-		skin.label.fontSize = (int)((float)FontSize*ratioH);
+		skin.label.fontSize = (int)(FontSize*ratioH);
 	}
 
 	/// <summary>

@@ -20,7 +20,7 @@ public class TestKo : MonoBehaviour {
 	{
 		// Applies the DFGUI scale set up in Start for a 1424x800 layout.
 		GUI.matrix = DFGUI.mat;
-		Config config = this.GetComponent<Config>() as Config;
+		Config config = this.GetComponent<Config>();
 		// Needs a Config on the same object.
 		string text = config.GetValue("Language", "Hello");
 		GUI.Label(new Rect(0f, 0f, 1200f, 800f), text, style);
