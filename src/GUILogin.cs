@@ -10,7 +10,7 @@ public class GUILogin : MonoBehaviour {
 	NGEdit ePW;
 	NGButton btLogin;
 	NGButton btCreate;
-	NGButton btGeust;
+	NGButton btGuest;
 
 	NGElement iError;
 
@@ -36,8 +36,8 @@ public class GUILogin : MonoBehaviour {
 		btCreate = new NGButton(NGGUI.LAYOUT.LayoutCT, new Rect(-8, 569, 162, 62), "Login/originalLogin_bttn_CreateID_001", ClickedCreate);
 		view.Add(btCreate);
 
-		btGeust = new NGButton(NGGUI.LAYOUT.LayoutCT, new Rect(-175, 569, 162, 62), "Login/originalLogin_bttn_Guest_001", ClickedGuest);
-		view.Add(btGeust);
+		btGuest = new NGButton(NGGUI.LAYOUT.LayoutCT, new Rect(-175, 569, 162, 62), "Login/originalLogin_bttn_Guest_001", ClickedGuest);
+		view.Add(btGuest);
 		
 		iError = new NGElement(NGGUI.LAYOUT.LayoutCT, new Rect(-4, 527, 716, 33), "Login/originalLogin_incorrect_001");
 		view.Add(iError);

@@ -102,12 +102,12 @@ public class GUIRank : MonoBehaviour {
 
 		NGToggleButton btnEasy = new NGToggleButton(layout, new Rect(0, 0, 148, 41), new Rect(0, -50, 148, 100), "Rank/bttn-easy-a", "Rank/bttn-easy-b", ClickedEasyButton);
 		NGToggleButton btnNormal = new NGToggleButton(layout, new Rect(gap * 1, 0, 148, 41), new Rect(gap * 1, -50, 148, 100), "Rank/bttn-normal-a", "Rank/bttn-normal-b", ClickedNormalButton);
-		NGToggleButton btnChallange = new NGToggleButton(layout, new Rect(gap * 2, 0, 148, 41), new Rect(gap * 2, -50, 148, 100), "Rank/bttn-challenge-a", "Rank/bttn-challenge-b", ClickedChallengeButton);
+		NGToggleButton btnChallenge = new NGToggleButton(layout, new Rect(gap * 2, 0, 148, 41), new Rect(gap * 2, -50, 148, 100), "Rank/bttn-challenge-a", "Rank/bttn-challenge-b", ClickedChallengeButton);
 		NGToggleButton btnMaster = new NGToggleButton(layout, new Rect(gap * 3, 0, 148, 41), new Rect(gap * 3, -50, 148, 100), "Rank/bttn-masterE-a", "Rank/bttn-masterE-b", ClickedMasterButton);
 		NGToggleButton btnMasterS = new NGToggleButton(layout, new Rect(gap * 4, 0, 148, 41), new Rect(gap * 4, -50, 148, 100), "Rank/bttn-masterN-a", "Rank/bttn-masterN-b", ClickedMasterSButton);
 		tabStageRank.Add(btnEasy);
 		tabStageRank.Add(btnNormal);
-		tabStageRank.Add(btnChallange);
+		tabStageRank.Add(btnChallenge);
 		tabStageRank.Add(btnMaster);
 		tabStageRank.Add(btnMasterS);
       
@@ -221,7 +221,7 @@ public class GUIRank : MonoBehaviour {
 	/// A null list means the request failed and raises the error overlay. Previous data is kept, so
 	/// the old rows still show beneath the overlay.
 	/// </summary>
-	public void ReciveRankData(List<RankData> datas){
+	public void ReceiveRankData(List<RankData> datas){
 		
 		ShowLoading(false);
 		if(datas == null){
@@ -234,7 +234,7 @@ public class GUIRank : MonoBehaviour {
 		
 	}
 
-	public void RecieveGetStageRank(List<StageRankData> data){
+	public void ReceiveGetStageRank(List<StageRankData> data){
 		ShowLoading(false);
 		if(data == null){
 			showConnectionError = true;
@@ -283,7 +283,7 @@ public class GUIRank : MonoBehaviour {
 		ShowLoading(true);
 		mode = RankMode.TotalRank;
 		retryFunction = ClickedTotalTab;
-		StartCoroutine(RankManager.Instance.GetRankWithNick(PlayerPrefs.GetString("Nick"),ReciveRankData));
+		StartCoroutine(RankManager.Instance.GetRankWithNick(PlayerPrefs.GetString("Nick"),ReceiveRankData));
 	}
 
 	public void ClickedStageTab(NGElement toggle){
@@ -293,7 +293,7 @@ public class GUIRank : MonoBehaviour {
 		// as the retry target and theme 1's name for the local best lap.
 		retryFunction = ClickedStageTab;
 		stageName = GameObject.Find("Main Camera").GetComponent<GameController>().GetThemeName(0);
-		StartCoroutine(RankManager.Instance.GetStageRank(1,RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(1,ReceiveGetStageRank));
 	}
 	/// <summary>
 	/// Each difficulty button records itself as the retry target. It also stores the theme name,
@@ -304,7 +304,7 @@ public class GUIRank : MonoBehaviour {
 		retryFunction = ClickedEasyButton;
 		GameController control = GameObject.Find("Main Camera").GetComponent<GameController>();
 		stageName = control.GetThemeData(GameController.GameMode.EASY).name;
-		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.EASY).themeNumber,RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.EASY).themeNumber,ReceiveGetStageRank));
 		selectedStagePage = 1;
 		// Switches the page tab visual to the first button so it matches selectedStagePage.
 		tabStagePage.ClickTab(0);
@@ -315,7 +315,7 @@ public class GUIRank : MonoBehaviour {
 		GameController control = GameObject.Find("Main Camera").GetComponent<GameController>();
 		stageName = control.GetThemeData(GameController.GameMode.NORMAL).name;
 		
-		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.NORMAL).themeNumber, RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.NORMAL).themeNumber, ReceiveGetStageRank));
 		selectedStagePage = 1;
 		tabStagePage.ClickTab(0);
       
@@ -325,7 +325,7 @@ public class GUIRank : MonoBehaviour {
       retryFunction = ClickedChallengeButton;
 		GameController control = GameObject.Find("Main Camera").GetComponent<GameController>();
 		stageName = control.GetThemeData(GameController.GameMode.CHALLENGE).name;
-		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.CHALLENGE).themeNumber, RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.CHALLENGE).themeNumber, ReceiveGetStageRank));
 		selectedStagePage = 1;
 		tabStagePage.ClickTab(0);
 	}
@@ -334,7 +334,7 @@ public class GUIRank : MonoBehaviour {
       retryFunction = ClickedMasterButton;
 		GameController control = GameObject.Find("Main Camera").GetComponent<GameController>();
 		stageName = control.GetThemeData(GameController.GameMode.MASTER).name;
-		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.MASTER).themeNumber, RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.MASTER).themeNumber, ReceiveGetStageRank));
 		selectedStagePage = 1;
 		tabStagePage.ClickTab(0);
 	}
@@ -343,7 +343,7 @@ public class GUIRank : MonoBehaviour {
       retryFunction = ClickedMasterSButton;
 		GameController control = GameObject.Find("Main Camera").GetComponent<GameController>();
 		stageName = control.GetThemeData(GameController.GameMode.MASTERS).name;
-		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.MASTERS).themeNumber, RecieveGetStageRank));
+		StartCoroutine(RankManager.Instance.GetStageRank(control.GetThemeData(GameController.GameMode.MASTERS).themeNumber, ReceiveGetStageRank));
 		selectedStagePage = 1;
 		tabStagePage.ClickTab(0);
 	}
@@ -351,13 +351,13 @@ public class GUIRank : MonoBehaviour {
 	public void ClickedMyRankButton(NGElement toggle){
 		ShowLoading(true);
       retryFunction = ClickedMyRankButton;
-		StartCoroutine(RankManager.Instance.GetRankWithNick(PlayerPrefs.GetString("Nick"),ReciveRankData));
+		StartCoroutine(RankManager.Instance.GetRankWithNick(PlayerPrefs.GetString("Nick"),ReceiveRankData));
 	}
 
 	public void ClickedTopRankButton(NGElement toggle){
 		ShowLoading(true);
       retryFunction = ClickedTopRankButton;
-		StartCoroutine(RankManager.Instance.GetTopRank(1,ReciveRankData));
+		StartCoroutine(RankManager.Instance.GetTopRank(1,ReceiveRankData));
 	}
 
 

@@ -11,7 +11,7 @@ public class GUICreateID:MonoBehaviour
 	private NGEdit ePW;
 	private NGEdit eConfirm;
 	private NGButton btLogin;
-	private NGButton btGeust;
+	private NGButton btGuest;
 	
 	private NGElement eErrorID;
 	private NGElement eErrorPW;
@@ -32,7 +32,7 @@ public class GUICreateID:MonoBehaviour
 		ePW  = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,448,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedPW, true);
 		view.Add(ePW);
 		
-		eConfirm = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,537,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedConform, true);
+		eConfirm = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,537,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedConfirm, true);
 		view.Add(eConfirm);
 		
 		btLogin=new NGButton(NGGUI.LAYOUT.LayoutCT, new Rect(190,650,214,71), "createID/original-IDnew_Login_001", ClickedLogin);
@@ -82,9 +82,9 @@ public class GUICreateID:MonoBehaviour
 		eErrorID.Show(false);
 		eErrorPW.Show(false);
 	}
-	public void ClickedConform(NGElement e)
+	public void ClickedConfirm(NGElement e)
 	{
-		print("ClickedConform");
+		print("ClickedConfirm");
 		eKeyboard = (NGEdit)e;
 		keyboard = TouchScreenKeyboard.Open("",TouchScreenKeyboardType.Default,true,false,true);
 		
@@ -147,7 +147,7 @@ public class GUICreatePW:MonoBehaviour
 	private NGEdit ePW;
 	private NGEdit eConfirm;
 	private NGButton btLogin;
-	private NGButton btGeust;
+	private NGButton btGuest;
 	
 	private NGElement eErrorPW;
 
@@ -169,7 +169,7 @@ public class GUICreatePW:MonoBehaviour
 		ePW  = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,383,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedPW, true);
 		view.Add(ePW);
 		
-		eConfirm = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,472,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedConform, true);
+		eConfirm = new NGEdit(NGGUI.LAYOUT.LayoutCT, new Rect(20,472,551,71), "createID/original-IDnew_blank_001", string.Empty, gs, ClickedConfirm, true);
 		view.Add(eConfirm);
 		
 		btLogin=new NGButton(NGGUI.LAYOUT.LayoutCT, new Rect(190,594,214,71), "createID/original-IDnew_Login_001", ClickedLogin);
@@ -213,9 +213,9 @@ public class GUICreatePW:MonoBehaviour
 		keyboard = TouchScreenKeyboard.Open("",TouchScreenKeyboardType.Default,true,false,true);		
 		eErrorPW.Show(false);
 	}
-	public void ClickedConform(NGElement e)
+	public void ClickedConfirm(NGElement e)
 	{
-		print("ClickedConform");
+		print("ClickedConfirm");
 		eKeyboard = (NGEdit)e;
 		keyboard = TouchScreenKeyboard.Open("",TouchScreenKeyboardType.Default,true,false,true);		
 		eErrorPW.Show(false);

@@ -106,7 +106,7 @@ public class GUIShop : MonoBehaviour {
 
 	public void ClickedOil(NGElement e) {
 		if (e.tag.Length < 1) {
-			Debug.LogError("ClidedOil : tag = null.");
+			Debug.LogError("ClickedOil : tag = null.");
 			return;
 		}
 		

@@ -9,9 +9,9 @@ public class RPCarButton : NGButton {
 
 	bool selected = false;
 	bool locked = false;
-	Texture selectedTextrue;
-	Texture maskTextrue;
-	Texture lockTextrue;
+	Texture selectedTexture;
+	Texture maskTexture;
+	Texture lockTexture;
 
 	Rect rtSelected ;
 	Rect rtMask ;
@@ -27,9 +27,9 @@ public class RPCarButton : NGButton {
 	public RPCarButton(NG.NGGUI.LAYOUT layout, Rect rect, string textureName, delegateResult function, bool debug = false):base(layout,rect,textureName,function,debug){
 		
 		textureDisable = (Texture2D)Resources.Load(textureName);
-		selectedTextrue = (Texture2D)Resources.Load ("original-garage/garage- select frame");
-		maskTextrue = (Texture2D)Resources.Load ("original-garage/garage- black opacity35");
-		lockTextrue = (Texture2D)Resources.Load ("original-garage/garage-lock");
+		selectedTexture = (Texture2D)Resources.Load ("original-garage/garage- select frame");
+		maskTexture = (Texture2D)Resources.Load ("original-garage/garage- black opacity35");
+		lockTexture = (Texture2D)Resources.Load ("original-garage/garage-lock");
 
 		rtSelected = rect;
 		rtSelected.y -= 10;
@@ -78,9 +78,9 @@ public class RPCarButton : NGButton {
 
 		// Unselected cars are dimmed by the mask; only the selected one gets the frame.
 		if(selected){
-			NGG.DrawTextureRatio (NG.NGGUI.LAYOUT.LayoutLT, GetPosition(rtSelected), selectedTextrue, false);		
+			NGG.DrawTextureRatio (NG.NGGUI.LAYOUT.LayoutLT, GetPosition(rtSelected), selectedTexture, false);		
 		}else{
-			NGG.DrawTextureRatio (NG.NGGUI.LAYOUT.LayoutLT, GetPosition(rtMask), maskTextrue, false);
+			NGG.DrawTextureRatio (NG.NGGUI.LAYOUT.LayoutLT, GetPosition(rtMask), maskTexture, false);
 		}
 	}
 	
